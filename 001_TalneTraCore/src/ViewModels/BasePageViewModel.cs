@@ -1,0 +1,33 @@
+using TalneTra.Core.Interfaces.ViewModels;
+
+namespace TalneTra.Core.ViewModels
+{
+    public class BasePageViewModel : BaseViewModel, IBasePageViewModel
+    {
+        public virtual void OnApplyParameters(IParameters parameters)
+        {
+
+        }
+
+        public virtual void OnApplyFirstParameters(IParameters parameters)
+        {
+
+        }
+
+        public virtual void OnApplyOtherParameters(IParameters parameters)
+        {
+
+        }
+
+
+        public virtual void OnNavigatedTo()
+        {
+
+        }
+
+        public virtual void OnNavigatedFrom()
+        {
+
+        }
+    }
+}
