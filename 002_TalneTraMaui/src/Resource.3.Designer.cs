@@ -2,7 +2,6 @@
 
 namespace TalneTra.Maui
 {
-	[System.CodeDom.Compiler.GeneratedCodeAttribute("Xamarin.Android.Build.Tasks", "13.1.99.94")]
 	public partial class Resource
 	{
 		

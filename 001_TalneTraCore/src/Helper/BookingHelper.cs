@@ -11,14 +11,15 @@ namespace TalneTra.Core.Helper
 {
     public static class BookingHelper
     {
-        private static string hostBooking = "https://booking.dallevia.it/";
+        public static string hostBooking = "https://booking.dallevia.it/";
+        public static string hostSito = "https://www.dallevia.it/";
 
         public static async Task<List<PartenzaItem>> GetPartenze(string porto, string lang)
         {
             try
             {
                 List<PartenzaItem> lista = new List<PartenzaItem>();
-                var url = "https://www.dallevia.it/soap/server/ProssimePartenzeMulti.php";
+                var url = hostSito + "soap/server/ProssimePartenzeMulti.php";
                 string soapRequest = @"<?xml version=""1.0"" encoding=""utf-8""?><soapenv:Envelope xmlns:xsi=""http://www.w3.org/2001/XMLSchema-instance"" xmlns:xsd=""http://www.w3.org/2001/XMLSchema"" xmlns:soapenv=""http://schemas.xmlsoap.org/soap/envelope/"" xmlns:ser=""http://www.dallevia.it/soap/server"">" +
          "<soapenv:Header/>" +
          "<soapenv:Body>" +
@@ -56,7 +57,7 @@ namespace TalneTra.Core.Helper
             {
                 List<NewsItem> lista = new List<NewsItem>();
 
-                var url = "https://www.dallevia.it/soap/server/GetNews.php";
+                var url = hostSito + "soap/server/GetNews.php";
                 string soapRequest = @"<?xml version=""1.0"" encoding=""utf-8""?> <soapenv:Envelope xmlns:xsi=""http://www.w3.org/2001/XMLSchema-instance"" xmlns:xsd=""http://www.w3.org/2001/XMLSchema"" xmlns:soapenv=""http://schemas.xmlsoap.org/soap/envelope/"" xmlns:ser=""http://www.dallevia.it/soap/server"">  <soapenv:Header/>  <soapenv:Body> <ser:GetNews soapenv:encodingStyle=""http://schemas.xmlsoap.org/soap/encoding/""> <Lingua xsi:type=""xsd:string"">" + lang + "</Lingua>" +
  @" </ser:GetNews></soapenv:Body> </soapenv:Envelope>";
                 using (var client = new HttpClient())

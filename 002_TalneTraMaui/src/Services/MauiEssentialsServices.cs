@@ -13,7 +13,7 @@ namespace TalneTra.Maui.Services
         {
             if (PhoneDialer.Default.IsSupported)
             {
-                PhoneDialer.Current.Open(number);
+                PhoneDialer.Default.Open(number);
             }
         }
         /// <summary>

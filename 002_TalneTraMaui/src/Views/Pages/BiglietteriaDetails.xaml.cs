@@ -1,7 +1,4 @@
 using System.Globalization;
-using SkiaSharp;
-using SkiaSharp.Views.Maui;
-using SkiaSharp.Views.Maui.Controls;
 using TalneTra.Core.Interfaces.Services;
 using TalneTra.Core.Interfaces.ViewModels;
 using TalneTra.Core.Models;

@@ -3,9 +3,7 @@ using TalneTra.Core.Interfaces.ViewModels;
 using TalneTra.Core.Models;
 using TalneTra.Maui.Helper;
 using TalneTra.Maui.Services;
-using TalneTra.Maui.Views.Popups;
 using Camera.MAUI;
-using Camera.MAUI.ZXingHelper;
 
 namespace TalneTra.Maui.Views.Pages;
 public partial class HomePage : BaseRootContentPage

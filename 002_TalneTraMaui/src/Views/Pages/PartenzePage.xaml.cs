@@ -3,7 +3,6 @@ using TalneTra.Core.Interfaces;
 using TalneTra.Core.Interfaces.Services;
 using TalneTra.Core.Interfaces.ViewModels;
 using TalneTra.Core.Models;
-using TalneTra.Maui.Views.Base;
 using SkiaSharp.Extended.UI.Controls;
 using System.Collections.Generic;
 

@@ -147,7 +147,7 @@ public partial class SmsCodePage : ContentPage
                 {
                     loaderDallevia.IsVisible = false;
                     loaderDallevia.IsRunning = false;
-                    string messaggio = LocalizationResourceManager["smsPagerroreInvioSMSeMsg7"].ToString();
+                    string messaggio = LocalizationResourceManager["smsPageMsg7"].ToString();
                     await DisplayAlert(LocalizationResourceManager["Errore"].ToString(), messaggio, "ok");
                 }
             }

@@ -1,0 +1,9 @@
+namespace TalneTra.Core.Interfaces.Services
+{
+    public enum PageType
+    {
+        Sito,
+        News,
+        Partenze
+    }
+}

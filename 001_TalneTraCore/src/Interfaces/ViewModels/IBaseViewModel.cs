@@ -1,0 +1,8 @@
+using System.ComponentModel;
+
+namespace TalneTra.Core.Interfaces.ViewModels
+{
+    public interface IBaseViewModel : INotifyPropertyChanged
+    {
+    }
+}

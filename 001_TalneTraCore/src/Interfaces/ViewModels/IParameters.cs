@@ -1,0 +1,6 @@
+namespace TalneTra.Core.Interfaces.ViewModels
+{
+    public interface IParameters
+    {
+    }
+}
