@@ -206,11 +206,11 @@ public sealed class Phone : IDisposable
 
     Element ScreenRoot => (window.Page as SimpleShell)?.Content ?? (Element)window.Page;
 
-    /// <summary>The number of the first line of the screen as it is now that holds the text.</summary>
-    public int Line(string text) => loop.Invoke(() =>
+    /// <summary>The number of the first line after line <paramref name="after"/> of the screen as it is now that holds the text, 0 if none.</summary>
+    public int Line(string text, int after = 0) => loop.Invoke(() =>
     {
         screen.Render(ScreenRoot);
-        return screen.Find(text);
+        return screen.Find(text, after);
     });
 
     public void Dispose() => Booking.Dispose();

@@ -27,7 +27,7 @@ sealed class PhoneScreen
 
     public Element Target(int line) => line >= 1 && line <= targets.Count ? targets[line - 1] : throw new ArgumentException($"No line {line} on the screen");
 
-    public int Find(string text) => lines.FindIndex(line => line.Contains(text, StringComparison.Ordinal)) + 1;
+    public int Find(string text, int after) => lines.FindIndex(after, line => line.Contains(text, StringComparison.Ordinal)) + 1;
 
     public static SimpleNavigationHost Host(IVisualTreeElement view) =>
         view?.GetVisualTreeDescendants().OfType<SimpleNavigationHost>().FirstOrDefault();

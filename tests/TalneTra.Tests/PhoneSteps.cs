@@ -5,14 +5,17 @@ namespace TalneTra.Tests;
 /// </summary>
 static class PhoneSteps
 {
-    public static int LineOf(this Phone.Phone phone, string text)
+    public static int LineOf(this Phone.Phone phone, string text, int after = 0)
     {
-        int line = phone.Line(text);
+        int line = phone.Line(text, after);
         Assert.True(line > 0, $"'{text}' is not on the screen");
         return line;
     }
 
     public static string Tap(this Phone.Phone phone, string text) => phone.Execute($"tap {phone.LineOf(text)}");
+
+    /// <summary>Taps the first line holding the text below the line holding the anchor.</summary>
+    public static string TapBelow(this Phone.Phone phone, string anchor, string text) => phone.Execute($"tap {phone.LineOf(text, phone.LineOf(anchor))}");
 
     public static string Type(this Phone.Phone phone, string entry, string value) => phone.Execute($"type {phone.LineOf(entry)} {value}");
 
