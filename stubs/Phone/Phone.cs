@@ -213,5 +213,9 @@ public sealed class Phone : IDisposable
         return screen.Find(text, after);
     });
 
+    /// <summary>
+    /// Stops the booking services. The UI thread stays, as the shared texts' bindings of this
+    /// app's views may still dispatch to it.
+    /// </summary>
     public void Dispose() => Booking.Dispose();
 }

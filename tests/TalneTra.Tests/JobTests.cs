@@ -1,5 +1,5 @@
 using Microsoft.Maui.Controls;
-using TalneTra.Core.Helper;
+using TalneTra.Core.Interfaces.ViewModels;
 using TalneTra.Maui.Views.Pages;
 
 namespace TalneTra.Tests;
@@ -65,11 +65,19 @@ public class JobTests
     public void Partenze_ListsTheNextDeparturesAndReloads()
     {
         using var phone = Phone.Phone.Start();
-        int prossime = BookingHelper.GetPartenze("", "it").Result.Count;
 
-        Assert.Contains($"[Lista: {prossime} elementi]", phone.OpenSection("Partenze"));
-        Assert.Contains($"[Lista: {prossime} elementi]", phone.Tap("[Image refresh.svg]"));
-        Assert.Contains($"[Lista: {prossime} elementi]", phone.Execute($"pull {phone.LineOf("[RefreshView")}"));
+        var partenze = phone.OpenSection("Partenze");
+        var viewModel = (IPartenzeViewModel)phone.ShownPage.BindingContext;
+        var caricate = viewModel.partenze;
+        Assert.NotEmpty(caricate);
+        Assert.Contains($"[Lista: {caricate.Count} elementi]", partenze);
+        Assert.Contains($"{caricate[0].DescriptionPortoPartenza}", partenze);
+
+        phone.Tap("[Image refresh.svg]");
+        Assert.NotSame(caricate, viewModel.partenze);
+        caricate = viewModel.partenze;
+        phone.Execute($"pull {phone.LineOf("[RefreshView")}");
+        Assert.NotSame(caricate, viewModel.partenze);
         Assert.Empty(phone.Alerts);
     }
 

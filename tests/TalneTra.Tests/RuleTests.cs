@@ -109,14 +109,14 @@ public class RuleTests
     }
 
     [Fact]
-    public void IlMioViaggio_OpensTheQrCodeOnlyForTodaysTrip()
+    public async Task IlMioViaggio_OpensTheQrCodeOnlyForTodaysTrip()
     {
         using var phone = Phone.Phone.Start();
         phone.LinkSubscription();
         phone.OpenSection("My Area");
 
         phone.Tap("[Button Il mio viaggio]");
-        SecureStorage.Default.SetAsync("ticketPrenotato", $"{DateTime.Today.AddDays(-1):dd/MM/yyyy}-Napoli Beverello-06:50-Ischia Porto-07:55-AB1001-C101").Wait();
+        await SecureStorage.Default.SetAsync("ticketPrenotato", $"{DateTime.Today.AddDays(-1):dd/MM/yyyy}-Napoli Beverello-06:50-Ischia Porto-07:55-AB1001-C101");
         phone.Tap("[Button Il mio viaggio]");
 
         Assert.Equal(["Info: Non hai viaggi predisposti.", "Info: Non hai viaggi predisposti per oggi."], phone.Alerts.Skip(1));
