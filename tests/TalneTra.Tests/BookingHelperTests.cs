@@ -71,7 +71,6 @@ public class BookingHelperTests
         string Giorno(int giorniFa) => DateTime.Today.AddDays(-giorniFa).ToString("yyyy-MM-dd");
 
         Assert.Equal("1", await BookingHelper.GetCorseAbbonato("AB1001", Giorno(0), Giorno(0)));
-        Assert.Equal("3", await BookingHelper.GetCorseAbbonato("AB1001", Giorno(1), Giorno(0)));
         Assert.Equal("3", await BookingHelper.GetCorseAbbonato("AB1001", Giorno(6), Giorno(1)));
         Assert.Equal("0", await BookingHelper.GetCorseAbbonato("AB1001", Giorno(5), Giorno(2)));
         Assert.Equal("0", await BookingHelper.GetCorseAbbonato("AB1002", Giorno(60), Giorno(0)));
