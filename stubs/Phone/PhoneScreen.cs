@@ -104,6 +104,9 @@ sealed class PhoneScreen
             case BarcodeImage barcode:
                 Add($"[{barcode.BarcodeFormat} {barcode.Modules?.Width}x{barcode.Modules?.Height}: {barcode.Barcode}]", barcode);
                 return;
+            case SkiaSharp.Extended.UI.Controls.SKLottieView animation:
+                Add($"(animazione {animation.Source})", animation);
+                return;
             case RefreshView refresh:
                 Add("[RefreshView: pull]", refresh);
                 Walk(refresh.Content);
