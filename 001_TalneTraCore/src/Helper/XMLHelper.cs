@@ -29,8 +29,9 @@ namespace TalneTra.Core.Helper
                     PublishDate = Value(e, "PublishDate"),
                     ShowAlert = string.Equals(Value(e, "ShowAlert"), "true", StringComparison.OrdinalIgnoreCase)
                 };
-                if (!string.IsNullOrEmpty(Value(e, "Image")))
-                    partenza.Image = Value(e, "Image");
+                string image = Value(e, "Image");
+                if (!string.IsNullOrEmpty(image))
+                    partenza.Image = image;
                 return partenza;
             }).ToList();
         }
@@ -104,7 +105,7 @@ namespace TalneTra.Core.Helper
 
         static string Value(XElement parent, string localName)
         {
-            return parent == null ? null : parent.Elements().FirstOrDefault(e => e.Name.LocalName == localName)?.Value;
+            return parent?.Elements().FirstOrDefault(e => e.Name.LocalName == localName)?.Value;
         }
 
         static string Result(string xml, string operation)
