@@ -114,9 +114,7 @@ public sealed class BookingServer : IDisposable
             "GetInfoAbbonato" => InfoAbbonato(data.Abbonati.FirstOrDefault(a => a.Cellulare == Field(operation, "cellulare"))),
             "IniziaVerificaAbbonato" => IniziaVerifica(abbonato, Field(operation, "telefono")),
             "ChiudiVerificaAbbonato" => ChiudiVerifica(abbonato, Field(operation, "telefono"), Field(operation, "codiceVerifica")),
-            "GetCorse" => Passaggi(abbonato)
-                .Count(giorno => giorno >= Date(Field(operation, "dataInizio")) && giorno <= Date(Field(operation, "dataFine")))
-                .ToString(CultureInfo.InvariantCulture),
+            "GetCorse" => PassaggiTra(abbonato, Date(Field(operation, "dataInizio")), Date(Field(operation, "dataFine"))),
             "UltimoBigliettoEmesso" => abbonato?.Passaggi
                 .OrderBy(p => p.GiorniFa).ThenByDescending(p => p.Ora, StringComparer.Ordinal).FirstOrDefault()?.Biglietto ?? "",
             "CorseCompatibiliDa" => CorseCompatibili(abbonato, Date(Field(operation, "data")), Field(operation, "portoPartenza")),
@@ -127,8 +125,10 @@ public sealed class BookingServer : IDisposable
 
     static DateTime Date(string yyyyMMdd) => DateTime.ParseExact(yyyyMMdd, "yyyy-MM-dd", CultureInfo.InvariantCulture);
 
-    static IEnumerable<DateTime> Passaggi(Abbonato abbonato) =>
-        abbonato?.Passaggi.Select(p => DateTime.Today.AddDays(-p.GiorniFa)) ?? [];
+    /// <summary>The number of the subscription's passages between the two days, both included.</summary>
+    static string PassaggiTra(Abbonato abbonato, DateTime inizio, DateTime fine) =>
+        (abbonato?.Passaggi.Select(p => DateTime.Today.AddDays(-p.GiorniFa)).Count(giorno => giorno >= inizio && giorno <= fine) ?? 0)
+            .ToString(CultureInfo.InvariantCulture);
 
     static IEnumerable<XElement> InfoAbbonato(Abbonato abbonato) => abbonato == null ? [] :
     [

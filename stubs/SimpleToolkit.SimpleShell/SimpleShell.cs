@@ -69,12 +69,6 @@ public class SimpleShell : Shell
             ShowCurrentPage();
     }
 
-    protected override void OnNavigated(ShellNavigatedEventArgs args)
-    {
-        base.OnNavigated(args);
-        ShowCurrentPage();
-    }
-
     void ShowCurrentPage()
     {
         CurrentShellSection = CurrentItem?.CurrentItem;
