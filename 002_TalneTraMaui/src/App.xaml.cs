@@ -1,3 +1,5 @@
+using TalneTra.Core.Helper;
+
 namespace TalneTra.Maui;
 
 public partial class App : Application
@@ -5,6 +7,13 @@ public partial class App : Application
     public App()
     {
         InitializeComponent();
+        // CryptoHelper's secret is drawn at random on the device's first start and kept in its secure storage.
+        CryptoHelper.SYMMETRICKEY = SecureStorage.GetAsync("chiaveSimmetrica").Result;
+        if (string.IsNullOrEmpty(CryptoHelper.SYMMETRICKEY))
+        {
+            CryptoHelper.SYMMETRICKEY = Convert.ToBase64String(CryptoHelper.CreateSalt(32));
+            SecureStorage.SetAsync("chiaveSimmetrica", CryptoHelper.SYMMETRICKEY).Wait();
+        }
     }
 
     /// <summary>

@@ -5,6 +5,8 @@ using CoreSharedHelper = CoreLib::TalneTra.Maui.Helper.SharedHelper;
 
 namespace TalneTra.Tests;
 
+// In the app tests' collection: each app start sets CryptoHelper's secret.
+[Collection("booking")]
 public class CoreTests
 {
     static string Envelope(string body) =>
@@ -93,8 +95,9 @@ public class CoreTests
     }
 
     [Fact]
-    public void CryptoHelper_DecryptsWithTheSameSaltOnly()
+    public void CryptoHelper_DecryptsWithTheSameSaltAndSecretOnly()
     {
+        CryptoHelper.SYMMETRICKEY = "segreto di questo telefono";
         byte[] salt = Enumerable.Range(1, 16).Select(i => (byte)i).ToArray();
         byte[] otherSalt = Enumerable.Range(2, 16).Select(i => (byte)i).ToArray();
 
@@ -103,6 +106,8 @@ public class CoreTests
         Assert.NotEqual("abbonamento AB1001", encrypted);
         Assert.Equal("abbonamento AB1001", CryptoHelper.DecryptAes(encrypted, salt));
         Assert.Throws<CryptographicException>(() => CryptoHelper.DecryptAes(encrypted, otherSalt));
+        CryptoHelper.SYMMETRICKEY = "segreto di un altro telefono";
+        Assert.Throws<CryptographicException>(() => CryptoHelper.DecryptAes(encrypted, salt));
     }
 
     [Fact]

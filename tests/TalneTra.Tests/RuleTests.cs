@@ -102,9 +102,9 @@ public class RuleTests
         BookingHelper.hostSito = ClosedAddress();
 
         phone.OpenSection("News");
-        Assert.Equal([Errore, Errore], phone.Alerts);
+        Assert.Equal([Errore], phone.Alerts);
         phone.OpenSection("Partenze");
-        Assert.Equal([Errore, Errore, Errore, Errore], phone.Alerts);
+        Assert.Equal([Errore, Errore], phone.Alerts);
         Assert.Contains("[Lista: 0 elementi]", phone.Execute("show"));
     }
 

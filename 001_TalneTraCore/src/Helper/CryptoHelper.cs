@@ -7,7 +7,9 @@ namespace TalneTra.Core.Helper
     public class CryptoHelper
     {
 
-        const string SYMMETRICKEY = "SYMMETRIC_KEY_PLACEHOLDER";
+        // The secret behind every AES key: a setting the app fills at start with the device's own,
+        // kept in its secure storage, so that no secret stands in the source.
+        public static string SYMMETRICKEY;
 
         public static byte[] CreateSalt(int lengthInBytes)
         {

@@ -31,9 +31,7 @@ public partial class MyNewsPage : BaseRootContentPage
         }
         catch (Exception)
         {
-            await DisplayAlert(LocalizationResourceManager["Errore"].ToString(), LocalizationResourceManager["ErroreImprevisto"].ToString(), "ok");
-            // Returning null marks failure apart from an empty list, so OnAppearing shows the
-            // error alert a second time after this one.
+            // Returning null marks failure apart from an empty list; OnAppearing shows the error alert.
             return null;
         }
     }

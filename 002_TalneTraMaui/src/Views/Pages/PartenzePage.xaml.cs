@@ -43,9 +43,8 @@ public partial class PartenzePage : BaseRootContentPage
 		}
 		catch (Exception ex)
 		{
-			await DisplayAlert(LocalizationResourceManager["Errore"].ToString(), LocalizationResourceManager["ErroreImprevisto"].ToString(), "OK");
 			// Null marks a failed request, as distinct from an empty list, which means the service
-			// returned no departures. Callers branch on that difference.
+			// returned no departures. Callers branch on that difference and show the error alert.
 			return null;
 		}
 	}
