@@ -1,7 +1,6 @@
-extern alias CoreLib;
 using System.Security.Cryptography;
 using TalneTra.Core.Helper;
-using CoreSharedHelper = CoreLib::TalneTra.Maui.Helper.SharedHelper;
+using TalneTra.Maui.Helper;
 
 namespace TalneTra.Tests;
 
@@ -113,8 +112,8 @@ public class CoreTests
     [Fact]
     public void TruncateString_KeepsShortTextAndCutsLongTextAtASpace()
     {
-        Assert.Equal("Capri", CoreSharedHelper.TruncateString("Capri", 30));
-        Assert.Equal("ferry...", CoreSharedHelper.TruncateString("ferry leaves now", 5));
-        Assert.Equal("Casamicc...", CoreSharedHelper.TruncateString("Casamicciola", 8));
+        Assert.Equal("Capri", SharedHelper.TruncateString("Capri", 30));
+        Assert.Equal("ferry...", SharedHelper.TruncateString("ferry leaves now", 5));
+        Assert.Equal("Casamicc...", SharedHelper.TruncateString("Casamicciola", 8));
     }
 }
