@@ -39,9 +39,9 @@ public partial class AppShell : SimpleToolkit.SimpleShell.SimpleShell
 		// Only the exact value "SI" counts as a linked subscription.
 		if (!string.IsNullOrEmpty(abbonamentoAssociato) && abbonamentoAssociato == "SI")
 		{
-			var abbnamentoItem = JsonSerializer.Deserialize<AbbonatoItem>(SecureStorage.GetAsync("abbonatoItem").Result);
+			var abbonatoItem = JsonSerializer.Deserialize<AbbonatoItem>(SecureStorage.GetAsync("abbonatoItem").Result);
 			grigliaProfilo.IsVisible = true;
-			lblNomeProfilo.Text = abbnamentoItem.Nome + " " + abbnamentoItem.Cognome;
+			lblNomeProfilo.Text = abbonatoItem.Nome + " " + abbonatoItem.Cognome;
 
 			shellContentMyArea.ContentTemplate = new DataTemplate(typeof(MyAreaPage));
 			bntLogout.IsVisible = true;

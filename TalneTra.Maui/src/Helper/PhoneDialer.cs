@@ -6,7 +6,7 @@ namespace TalneTra.Maui.Helper
 	{
         string phoneNumber;        
 
-        public Command CalleNumberCommand { get; }
+        public Command CallNumberCommand { get; }
         public string PhoneNumber
         {
             get { return phoneNumber; }
@@ -15,7 +15,7 @@ namespace TalneTra.Maui.Helper
 
         public PhoneDialer()
         {
-            CalleNumberCommand = new Command(OnCallNumber);
+            CallNumberCommand = new Command(OnCallNumber);
         }
 
         void OnCallNumber()

@@ -44,12 +44,12 @@ public partial class BiglietteriaDetails : ContentPage
 
         // The header is a separate view; its title label and logo are looked up by name and stay
         // null if those names change in MenuPagineSecondoLivello.
-        var firstView = this.FindByName<ContentView>("HeaderPagina");
-        var firstLabel = firstView.FindByName<Label>("TitoloPagina");
-        var firstImage = firstView.FindByName<Image>("LogoHeader");
+        var headerPagina = this.FindByName<ContentView>("HeaderPagina");
+        var titoloPagina = headerPagina.FindByName<Label>("TitoloPagina");
+        var logoPagina = headerPagina.FindByName<Image>("LogoHeader");
 
-        firstImage.Source = "ticket_office_bar.png";
-        firstLabel.Text = Titolo.Text;
+        logoPagina.Source = "ticket_office_bar.png";
+        titoloPagina.Text = Titolo.Text;
 
         myBiglietteria = biglietteria;
     }

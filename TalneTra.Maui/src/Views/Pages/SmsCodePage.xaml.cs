@@ -17,9 +17,9 @@ public partial class SmsCodePage : ContentPage
 
         // The header view is a MenuPagineSecondoLivello named HeaderPagina; its title and logo are
         // set after InitializeComponent has built it.
-        ContentView FooterPagina = this.FindByName<ContentView>("HeaderPagina");
-        Label TitoloPagina = FooterPagina.FindByName<Label>("TitoloPagina");
-        Image LogoHeader = FooterPagina.FindByName<Image>("LogoHeader");
+        ContentView headerPagina = this.FindByName<ContentView>("HeaderPagina");
+        Label TitoloPagina = headerPagina.FindByName<Label>("TitoloPagina");
+        Image LogoHeader = headerPagina.FindByName<Image>("LogoHeader");
         LogoHeader.Source = "ticket_office_bar.png";
         TitoloPagina.Text = "SMS";
     }

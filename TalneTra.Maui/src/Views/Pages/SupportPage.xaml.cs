@@ -191,10 +191,10 @@ public partial class SupportPage : BaseRootContentPage
         // cast to string holds for every button that uses this handler.
         string buttonId = (string)button.CommandParameter;
         // The first office whose Id equals the tapped button's CommandParameter is taken, so Ids
-        // in the list must stay unique. If nothing matches, MyItem is null and that null is what
-        // the detail page receives.
-        var MyItem = ((BiglietteriaViewModel)BindingContext).biglietterie.FirstOrDefault(X => X.Id == buttonId);
-        Application.Current.MainPage.Navigation.PushAsync(new BiglietteriaDetails(MyItem));
+        // in the list must stay unique. If nothing matches, biglietteria is null and that null is
+        // what the detail page receives.
+        var biglietteria = ((BiglietteriaViewModel)BindingContext).biglietterie.FirstOrDefault(X => X.Id == buttonId);
+        Application.Current.MainPage.Navigation.PushAsync(new BiglietteriaDetails(biglietteria));
 
 
     }
