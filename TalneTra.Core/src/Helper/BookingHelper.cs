@@ -18,7 +18,6 @@ namespace TalneTra.Core.Helper
         {
             try
             {
-                List<PartenzaItem> lista = new List<PartenzaItem>();
                 var url = hostSito + "soap/server/ProssimePartenzeMulti.php";
                 string soapRequest = @"<?xml version=""1.0"" encoding=""utf-8""?><soapenv:Envelope xmlns:xsi=""http://www.w3.org/2001/XMLSchema-instance"" xmlns:xsd=""http://www.w3.org/2001/XMLSchema"" xmlns:soapenv=""http://schemas.xmlsoap.org/soap/envelope/"" xmlns:ser=""http://www.dallevia.it/soap/server"">" +
          "<soapenv:Header/>" +
@@ -37,9 +36,7 @@ namespace TalneTra.Core.Helper
                     if (response.IsSuccessStatusCode)
                     {
                         var responseXML = await response.Content.ReadAsStringAsync();
-                        var lista2 = XMLHelper.parseXMLPartenze(responseXML);
-
-                        return lista2;
+                        return XMLHelper.parseXMLPartenze(responseXML);
                     }
                     else
                         return null;
@@ -55,8 +52,6 @@ namespace TalneTra.Core.Helper
         {
             try
             {
-                List<NewsItem> lista = new List<NewsItem>();
-
                 var url = hostSito + "soap/server/GetNews.php";
                 string soapRequest = @"<?xml version=""1.0"" encoding=""utf-8""?> <soapenv:Envelope xmlns:xsi=""http://www.w3.org/2001/XMLSchema-instance"" xmlns:xsd=""http://www.w3.org/2001/XMLSchema"" xmlns:soapenv=""http://schemas.xmlsoap.org/soap/envelope/"" xmlns:ser=""http://www.dallevia.it/soap/server"">  <soapenv:Header/>  <soapenv:Body> <ser:GetNews soapenv:encodingStyle=""http://schemas.xmlsoap.org/soap/encoding/""> <Lingua xsi:type=""xsd:string"">" + lang + "</Lingua>" +
  @" </ser:GetNews></soapenv:Body> </soapenv:Envelope>";
@@ -68,9 +63,7 @@ namespace TalneTra.Core.Helper
                     if (response.IsSuccessStatusCode)
                     {
                         var responseXML = await response.Content.ReadAsStringAsync();
-                        var lista2 = XMLHelper.parseXMLNews(responseXML);
-
-                        return lista2;
+                        return XMLHelper.parseXMLNews(responseXML);
                     }
                     else
                         return null;
@@ -90,8 +83,6 @@ namespace TalneTra.Core.Helper
         {
             try
             {
-
-                AbbonatoItem abb = new AbbonatoItem();
                 var url = hostBooking + "TicketCheckIn/TicketCheckIn.asmx";
                 string soapRequest = @"<?xml version=""1.0"" encoding=""utf-8""?>
                                         <soap:Envelope xmlns:xsi=""http://www.w3.org/2001/XMLSchema-instance"" xmlns:xsd=""http://www.w3.org/2001/XMLSchema"" xmlns:soap=""http://schemas.xmlsoap.org/soap/envelope/"">
@@ -111,7 +102,7 @@ namespace TalneTra.Core.Helper
                     if (response.IsSuccessStatusCode)
                     {
                         var responseXML = await response.Content.ReadAsStringAsync();
-                        abb = XMLHelper.parseXmlGetInfoAbbonato(responseXML);
+                        AbbonatoItem abb = XMLHelper.parseXmlGetInfoAbbonato(responseXML);
                         abb.Cellulare = cellulare;
                         return abb;
                     }

@@ -15,7 +15,7 @@ namespace TalneTra.Maui.Helper
         {
             try
             {
-                // 1. Controlla se c'è una connessione internet.
+                // Controlla se c'è una connessione internet.
                 if (Connectivity.Current.NetworkAccess == NetworkAccess.Internet)
                 {
                     return true;

@@ -17,7 +17,7 @@ public partial class MyAreaPage : BaseRootContentPage
         // Blocks the UI thread until secure storage answers. If nothing is stored, abbonatoJson is
         // null and Deserialize throws, so the page cannot be built.
         string abbonatoJson = SecureStorage.GetAsync("abbonatoItem").Result;
-        abbonatoItem  = (AbbonatoItem)System.Text.Json.JsonSerializer.Deserialize(abbonatoJson, typeof(AbbonatoItem));
+        abbonatoItem  = System.Text.Json.JsonSerializer.Deserialize<AbbonatoItem>(abbonatoJson);
 
         indicator = AppShell.Current.FindByName<ActivityIndicator>("loaderDallevia");
 

@@ -25,9 +25,7 @@ public partial class MyNewsPage : BaseRootContentPage
     {
         try
         {
-            List<NewsItem> prestazioni = await BookingHelper.GetNews("it");
-
-            return prestazioni;
+            return await BookingHelper.GetNews("it");
         }
         catch (Exception)
         {

@@ -37,9 +37,7 @@ public partial class PartenzePage : BaseRootContentPage
 		try
 		{
 			// The booking service is always queried with "it", whatever the UI language.
-			List<PartenzaItem> lista = await BookingHelper.GetPartenze(porto, "it");
-
-			return lista;
+			return await BookingHelper.GetPartenze(porto, "it");
 		}
 		catch (Exception ex)
 		{
